@@ -1,0 +1,25 @@
+using UnityEngine;
+
+/// <summary>
+/// Title screen GUI; the first instance to wake becomes Instance.
+/// </summary>
+public class GUITitle : GUIBase
+{
+	private static GUITitle instance;
+
+	public static GUITitle Instance
+	{
+		get
+		{
+			return instance;
+		}
+	}
+	
+	public void Awake()
+	{
+		if (!instance) 
+		{
+			instance = this;
+		}
+	}
+}
