@@ -38,7 +38,7 @@ public class TutorialCharacterMovement : MonoBehaviour {
 	public float CONTINUOUS_RESISTANCE_MODIFIER;
 
 	private Transform rootTr;
-	private TutorialCharacterInput characterInput;
+	private CharacterInput characterInput;
 	private Camera mainCamera;
 
 	private Vector3 currentVelocity;
@@ -65,7 +65,7 @@ public class TutorialCharacterMovement : MonoBehaviour {
 	
 	public void Start() {
 		rootTr = transform;
-		characterInput = GetComponent<TutorialCharacterInput>();
+		characterInput = GetComponent<CharacterInput>();
 		mainCamera = Camera.main;
 		GROUND_COLLISION_LAYER = LayerMask.NameToLayer("Ground");
 		// Scales the ceiling by how far the screen is from 16:9. With CEILING_HEIGHT 4 on a 4:3
@@ -76,7 +76,7 @@ public class TutorialCharacterMovement : MonoBehaviour {
 
 	public void Update() {
 		// Gameplay hasn't officially started, pause character's input / movement
-		if (!TutorialManager.Instance.IsUpdatable()) {
+		if (!isUpdatable()) {
 			return;
 		}
 
@@ -86,14 +86,13 @@ public class TutorialCharacterMovement : MonoBehaviour {
 		Vector3 newVelocity = currentVelocity;
 		
 		// Stop X / Y-axis movement during hit + dead
-		if (TutorialCharacter.Instance.CharacterState == TutorialCharacter.State.HIT ||
-		    TutorialCharacter.Instance.CharacterState == TutorialCharacter.State.DEAD) {
+		if (isStopped()) {
 			newPosition = rootTr.position;
 			newVelocity = Vector3.zero;
 		// Movement is enabled for: Float, Diving, Falling
 		} else {
 			// Update horizontally
-			bool falling = TutorialCharacter.Instance.CharacterState == TutorialCharacter.State.FALLING;
+			bool falling = isFalling();
 			// A falling character cannot dive, so fall tuning always wins over dive tuning.
 			bool diving = falling ? false : characterInput.Diving();
 			updateX(ref newVelocity, diving, falling);
@@ -132,6 +131,19 @@ public class TutorialCharacterMovement : MonoBehaviour {
 		// Memoize velocity & apply transform
 		currentVelocity = newVelocity;
 		rootTr.position = newPosition;
+	}
+
+	protected virtual bool isUpdatable() {
+		return TutorialManager.Instance.IsUpdatable();
+	}
+
+	protected virtual bool isStopped() {
+		return TutorialCharacter.Instance.CharacterState == TutorialCharacter.State.HIT ||
+		       TutorialCharacter.Instance.CharacterState == TutorialCharacter.State.DEAD;
+	}
+
+	protected virtual bool isFalling() {
+		return TutorialCharacter.Instance.CharacterState == TutorialCharacter.State.FALLING;
 	}
 
 	/// <summary>

@@ -61,8 +61,7 @@ public class TutorialManager : MonoBehaviour {
 				TogglePause();
 			} else if (state == State.GAME_OVER) {
 				AudioManager.Instance.PlaySfx("UIConfirm", -1f, 1f);
-				// This uses GUIGame instead of GUITutorial for the fade.
-				GUIGame.Instance.FadeOut(delegate {
+				GUITutorial.Instance.FadeOut(delegate {
 					SceneManager.Instance.LoadScene("StageSelectScene");
 				});
 			}
