@@ -116,7 +116,10 @@ namespace UnityEngine
                 Frame(1000f / 60f);
         }
 
-        /// <summary>One frame: input, physics, Start, Update, coroutines, LateUpdate, visibility, destroys, scene load.</summary>
+        /// <summary>
+        /// One frame: input, physics, Start, Update, coroutines, LateUpdate, visibility (an enabled renderer in
+        /// the main camera's view), destroys, scene load.
+        /// </summary>
         public static void Frame(float ms)
         {
             frame++;
@@ -171,7 +174,7 @@ namespace UnityEngine
                 foreach (Component c in go.components.ToArray())
                 {
                     if (!(c is Renderer r)) continue;
-                    bool visible = cam != null && r.bounds.Intersects(cam.ViewBounds());
+                    bool visible = cam != null && r.enabled && r.bounds.Intersects(cam.ViewBounds());
                     if (visible == r.isVisible) continue;
                     r.isVisible = visible;
                     Send(go, visible ? "OnBecameVisible" : "OnBecameInvisible");
