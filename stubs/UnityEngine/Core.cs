@@ -83,8 +83,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         public Transform transform { get; private set; }
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name)
         {
             this.name = name;
@@ -178,7 +176,6 @@ namespace UnityEngine
     {
         public GameObject gameObject { get; internal set; }
         public Transform transform { get { return gameObject.transform; } }
-        public string tag { get { return gameObject.tag; } }
         public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
 
         public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
@@ -261,7 +258,6 @@ namespace UnityEngine
         }
 
         public Transform root { get { return parentTr == null ? this : parentTr.root; } }
-        public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
 
         public Transform FindChild(string name)

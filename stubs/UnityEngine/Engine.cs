@@ -11,11 +11,10 @@ namespace UnityEngine
     {
         public static float deltaTime { get; internal set; }
         public static float unscaledDeltaTime { get; internal set; }
-        public static float time { get; internal set; }
         public static float timeScale = 1f;
     }
 
-    public enum KeyCode { None = 0, Escape = 27 }
+    public enum KeyCode { Escape = 27 }
 
     public enum TouchPhase { Began, Moved, Stationary, Ended }
 
@@ -115,7 +114,7 @@ namespace UnityEngine
         }
     }
 
-    public enum SystemLanguage { Japanese, English, Unknown }
+    public enum SystemLanguage { Unknown }
 
     public static class Application
     {

@@ -38,7 +38,6 @@ namespace UnityEngine
             Physics2D.contacts.Clear();
             Input.Clear();
             Time.timeScale = 1f;
-            Time.time = 0f;
             PlayerPrefs.Open(playerPrefsPath);
             Application.loadedLevelName = null;
             Quitted = false;
@@ -117,7 +116,7 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// One frame: input, physics, Start, Update, coroutines, LateUpdate, visibility (an enabled renderer in
+        /// One frame: input, Start, physics, Update, coroutines, LateUpdate, visibility (an enabled renderer in
         /// the main camera's view), destroys, scene load.
         /// </summary>
         public static void Frame(float ms)
@@ -125,9 +124,7 @@ namespace UnityEngine
             frame++;
             Time.unscaledDeltaTime = ms / 1000f;
             Time.deltaTime = Time.unscaledDeltaTime * Time.timeScale;
-            Time.time += Time.deltaTime;
             Input.BeginFrame();
-            Physics2D.Step();
 
             List<MonoBehaviour> toStart;
             do
@@ -140,6 +137,7 @@ namespace UnityEngine
                     Call(b, "Start");
                 }
             } while (toStart.Count > 0);
+            Physics2D.Step();
 
             foreach (MonoBehaviour b in behaviours())
                 if (b.started && live(b)) Call(b, "Update");

@@ -39,7 +39,6 @@ namespace UnityEngine
 
         public static Vector3 zero { get { return new Vector3(0f, 0f, 0f); } }
         public static Vector3 one { get { return new Vector3(1f, 1f, 1f); } }
-        public static Vector3 up { get { return new Vector3(0f, 1f, 0f); } }
         public static Vector3 down { get { return new Vector3(0f, -1f, 0f); } }
         public static Vector3 forward { get { return new Vector3(0f, 0f, 1f); } }
 
@@ -47,7 +46,6 @@ namespace UnityEngine
         public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
         public static Vector3 operator -(Vector3 a) { return new Vector3(-a.x, -a.y, -a.z); }
         public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
-        public static Vector3 operator *(float d, Vector3 a) { return a * d; }
         public static Vector3 operator /(Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
         /// <summary>Equal within a small distance, as the engine compares them.</summary>
         public static bool operator ==(Vector3 a, Vector3 b) { return (a - b).sqrMagnitude < 1e-10f; }
@@ -142,7 +140,6 @@ namespace UnityEngine
         public static float Cos(float f) { return (float)Math.Cos(f); }
         public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
         public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
-        public static float Min(float a, float b) { return Math.Min(a, b); }
         public static float Clamp(float value, float min, float max) { return value < min ? min : value > max ? max : value; }
         public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp(t, 0f, 1f); }
 
@@ -170,9 +167,8 @@ namespace UnityEngine
 
     public static class Random
     {
-        private static System.Random random = new System.Random();
+        private static readonly System.Random random = new System.Random();
 
-        public static void InitState(int seed) { random = new System.Random(seed); }
         public static float Range(float min, float max) { return min + (float)random.NextDouble() * (max - min); }
         /// <summary>max is left out.</summary>
         public static int Range(int min, int max) { return max <= min ? min : random.Next(min, max); }

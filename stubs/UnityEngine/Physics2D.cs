@@ -6,9 +6,7 @@ namespace UnityEngine
 {
     public class Collider2D : Behaviour
     {
-        public Vector2 offset;
-
-        public virtual Bounds bounds { get { return new Bounds(transform.position + (Vector3)offset, Vector3.zero); } }
+        public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
     }
 
     public class BoxCollider2D : Collider2D
@@ -20,7 +18,7 @@ namespace UnityEngine
             get
             {
                 Vector3 s = transform.localScale;
-                return new Bounds(transform.position + (Vector3)offset, new Vector3(size.x * Mathf.Abs(s.x), size.y * Mathf.Abs(s.y), 0f));
+                return new Bounds(transform.position, new Vector3(size.x * Mathf.Abs(s.x), size.y * Mathf.Abs(s.y), 0f));
             }
         }
     }
