@@ -39,7 +39,7 @@ public class TutorialTests : GameTest
 	}
 
 	[Fact]
-	public void AnObstacleCostsEnergyOnceAndAFallReloadsTheTutorial()
+	public void AnObstacleCostsEnergyOnceAndAFallReloadsTheTutorialOrEscapeLeavesIt()
 	{
 		Start("TutorialScene");
 		Run(600f);
@@ -65,6 +65,13 @@ public class TutorialTests : GameTest
 		Run(1500f);
 		Assert.Equal(2, Output.Split("[scene] TutorialScene").Length - 1);
 		Assert.False(LightsPersistence.Instance.ClearedTutorial);
+
+		Tap();
+		TutorialCharacter.Instance.Fall();
+		Run(1000f);
+		Key();
+		Run(600f);
+		Assert.Equal("StageSelectScene", Application.loadedLevelName);
 	}
 
 	[Fact]
