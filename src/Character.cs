@@ -4,7 +4,7 @@ using System.Collections;
 /// <summary>
 /// The player character in the stages, on the object named "Character". A crash costs energy and stops
 /// it for HIT_MS, then leaves it invincible for INVINCIBLE_MS; out of energy it falls, and once it has
-/// left the view it is dead and the game is over. During the intro a press starts play.
+/// dropped out of the view it is dead and the game is over. During the intro a press starts play.
 /// </summary>
 public class Character : MonoBehaviour
 {
@@ -71,7 +71,7 @@ public class Character : MonoBehaviour
 			if (TouchManager.Instance.TouchHandlers[0].Pressed)
 				GameManager.Instance.StartPlaying();
 		}
-		else if (state == State.FALLING && !characterRenderer.isVisible)
+		else if (state == State.FALLING && Camera.main.WorldToScreenPoint(characterRenderer.bounds.max).y < 0f)
 		{
 			state = State.DEAD;
 			GameManager.Instance.GameOver();

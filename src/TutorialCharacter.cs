@@ -4,7 +4,7 @@ using System.Collections;
 /// <summary>
 /// The tutorial's character. An obstacle touching it while it floats costs energy and stops it for
 /// HIT_MS, then it is invincible, its sprite flashing, for INVINCIBLE_MS. Out of energy it falls, and
-/// once its sprite has left the view it is dead and the tutorial is over. During the intro a press
+/// once its sprite has dropped out of the view it is dead and the tutorial is over. During the intro a press
 /// starts play.
 /// </summary>
 public class TutorialCharacter : MonoBehaviour
@@ -58,7 +58,7 @@ public class TutorialCharacter : MonoBehaviour
 			if (TouchManager.Instance.TouchHandlers[0].Pressed)
 				TutorialManager.Instance.StartPlaying();
 		}
-		else if (state == State.FALLING && !spriteRenderer.isVisible)
+		else if (state == State.FALLING && Camera.main.WorldToScreenPoint(spriteRenderer.bounds.max).y < 0f)
 		{
 			state = State.DEAD;
 			TutorialManager.Instance.GameOver();
