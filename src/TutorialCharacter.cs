@@ -4,8 +4,8 @@ using System.Collections;
 /// <summary>
 /// The tutorial's character. An obstacle touching it while it floats costs energy and stops it for
 /// HIT_MS, then it is invincible, its sprite flashing, for INVINCIBLE_MS. Out of energy it falls, and
-/// once its sprite has dropped out of the view it is dead and the tutorial is over. During the intro a press
-/// starts play.
+/// once its sprite has dropped out of the view it is dead and the tutorial is over. During the intro a
+/// press starts play.
 /// </summary>
 public class TutorialCharacter : MonoBehaviour
 {
