@@ -277,7 +277,7 @@ namespace UnityEngine
             get { return muted; }
             set
             {
-                if (muted != value) Debug.Log("[audio] " + (value ? "mute" : "unmute") + " " + name);
+                if (muted != value) Debug.Log("[audio] " + (value ? "mute" : "unmute") + " " + (clip != null ? clip.name : name));
                 muted = value;
             }
         }
