@@ -45,7 +45,8 @@ public static class Program
 			case "key/2": Host.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1], true)); break;
 			case "app/2": Host.ApplicationPause(w[1] == "pause"); break;
 			case "click/2":
-				if (!((UIButton)component(w[1], "UIButton")).Press()) Console.WriteLine("error: " + w[1] + " takes no press now (inactive or disabled)");
+				if (!((UIButton)component(w[1], "UIButton")).Press())
+					Console.WriteLine("error: " + w[1] + " takes no press now (inactive or disabled)");
 				break;
 			case "dialog/2": AndroidNativeDialog.Instance.Answer(w[1] == "yes"); break;
 			case "get/4": Console.WriteLine(w[1] + " " + w[3] + " = " + member(component(w[1], w[2]), w[3], null)); break;
