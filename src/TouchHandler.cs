@@ -66,8 +66,10 @@ public class TouchHandler
 			return;
 		}
 
-		Collider2D[] under = Physics2D.OverlapPointAll(Camera.main.ScreenToWorldPoint(touch.position));
-		if (touch.phase == TouchPhase.Began)
+		bool began = touch.phase == TouchPhase.Began;
+		Collider2D[] under = began || TOUCH_MODE == TouchMode.TOUCH_MODE_2D
+			? Physics2D.OverlapPointAll(Camera.main.ScreenToWorldPoint(touch.position)) : null;
+		if (began)
 		{
 			Pressed = true;
 			startPosition = touch.position;
