@@ -84,6 +84,8 @@ public class GameManager : MonoBehaviour
 		
 		GUIGame.Instance.DisableHud();
 		
+		BgManager.Instance.IsScroll = false;
+		
 		// Durations here are milliseconds. wait divides them by 1000.
 		StartCoroutine(wait(300.0f, delegate{AudioManager.Instance.FadeOutBgm(750, true);
 											 GUIGame.Instance.ShowProgressDisplay();	} ));

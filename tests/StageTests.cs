@@ -105,6 +105,9 @@ public class StageTests : GameTest
 		Assert.Equal(GameManager.State.GAME_OVER, GameManager.Instance.GameState);
 		Assert.True(Host.Find("GUIGame/OverlayMenus/ProgressDisplay").activeSelf);
 		Assert.Matches("^[0-9]+%$", Get<UILabel>("GUIGame/OverlayMenus/ProgressDisplay/Percent").text);
+		Run(70000f);
+		Assert.Equal(GameManager.State.GAME_OVER, GameManager.Instance.GameState);
+		Assert.Contains("ClearedStages\t0", File.ReadAllText(PrefsPath));
 		Key();
 		Run(600f);
 		Assert.Equal("StageSelectScene", Application.loadedLevelName);
