@@ -128,17 +128,18 @@ public class GimmickSpawn : MonoBehaviour
         //プレハブ足りない時がある
         while (spawnPos < CameraWidth + transform.position.x)
         {
-            if (waves[getWaveId()] == null)
+            int waveId = getWaveId();
+            if (waves[waveId] == null)
             {
                 ConsoleLogger.LogError("checkpoint error");
                 return;
             }
-            GameObject waveObj = (GameObject)Instantiate(waves[getWaveId()]
+            GameObject waveObj = (GameObject)Instantiate(waves[waveId]
                 , new Vector3(spawnPos, 0, 0), Quaternion.identity);
             waveObj.transform.parent = this.transform;
-            waveObj.GetComponent<Wave>().SetSpawnedNum(getWaveId());
+            waveObj.GetComponent<Wave>().SetSpawnedNum(waveId);
 
-            foreach (var item in getSpawnedItemList(getWaveId()))
+            foreach (var item in getSpawnedItemList(waveId))
             {
                 GameObject itemObj = (GameObject)Instantiate(item.prefab, new Vector3(spawnPos + item.pos.x, item.pos.y, 0), Quaternion.identity);
                 itemObj.transform.parent = waveObj.transform;
@@ -185,7 +186,7 @@ public class GimmickSpawn : MonoBehaviour
         spawnPos -= x;
 
         //スポーン
-        if (spawnedNum < stageGimmickNum && spawnPos < CameraWidth * 1.5)
+        if ((isEndless || spawnedNum < stageGimmickNum) && spawnPos < CameraWidth * 1.5)
         {
             // At most one wave is added per call.
             spawnGimmick();
@@ -253,7 +254,8 @@ public class GimmickSpawn : MonoBehaviour
     {
         // Places one wave at spawnPos and then advances spawnPos by its width, so the next wave
         // starts flush against it.
-        GameObject waveObj = (GameObject)Instantiate(waves[getWaveId()]
+        int waveId = getWaveId();
+        GameObject waveObj = (GameObject)Instantiate(waves[waveId]
             , new Vector3(spawnPos, 0, 0), Quaternion.identity);
         Wave wave = waveObj.GetComponent<Wave>();
         wave.SetSpawnedNum(spawnedNum);
@@ -264,7 +266,7 @@ public class GimmickSpawn : MonoBehaviour
         }
         waveObj.transform.parent = this.transform;
 
-        foreach (var item in getSpawnedItemList(getWaveId()))
+        foreach (var item in getSpawnedItemList(waveId))
         {
             GameObject itemObj = (GameObject)Instantiate(item.prefab, new Vector3(spawnPos + item.pos.x, item.pos.y, 0), Quaternion.identity);
             itemObj.transform.parent = waveObj.transform;

@@ -53,8 +53,8 @@ public class GimmickStay : GimmickBase
         Vector2 moveAmount = new Vector2();
         if (this.moveType == MoveType.Holizontality)
         {
-            // Each call moves movePos two steps along. With movement 2, (0,0) becomes (-4,0). Both
-            // tweens aim at this point.
+            // Each call moves movePos two steps along: with movement 2, (0,0) becomes (-4,0). The
+            // first tween stops one step along, at (-2,0).
             moveAmount = movePos - new Vector2(movement, 0);
             movePos = moveAmount - new Vector2(movement, 0);
         }
@@ -68,7 +68,7 @@ public class GimmickStay : GimmickBase
         var preTween = new GoTween(
             this.transform,
             time,
-            new GoTweenConfig().localPosition(movePos).setEaseType(GoEaseType.QuadOut)
+            new GoTweenConfig().localPosition(moveAmount).setEaseType(GoEaseType.QuadOut)
             );
 
         var tween1 = new GoTween(

@@ -63,9 +63,9 @@ public class GimmickThrowing : GimmickBase
         {
             case Direction.Left:
                 angle += addAngle * Time.deltaTime;
-                // The circle's centre is radius left of startPos. At 0° the object sits at
-                // startPos; at 180° it sits 2 × radius to the left, after passing over the top.
-                pos = new Vector3(startPos.x - radius, startPos.y, 0) + new Vector3(radius * Mathf.Cos(angle / 180 * Mathf.PI), radius * Mathf.Sin(angle / 180 * Mathf.PI), 0);
+                // The circle's centre is radius right of startPos. At 0° the object sits at
+                // startPos; at 180° it sits 2 × radius to the right, after passing over the top.
+                pos = new Vector3(startPos.x + radius, startPos.y, 0) + new Vector3(-radius * Mathf.Cos(angle / 180 * Mathf.PI), radius * Mathf.Sin(angle / 180 * Mathf.PI), 0);
                 break;
             case Direction.Rihgt:
                 angle += addAngle * Time.deltaTime;

@@ -125,7 +125,7 @@ public class Hanger : MonoBehaviour
         if (state != State.NORMAL)
             return;
 
-        Character.Instance.Crash(false);
+        Character.Instance.Crash(isGroundCollision);
     }
     
 

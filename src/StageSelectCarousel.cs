@@ -225,8 +225,9 @@ public class StageSelectCarousel : MonoBehaviour {
 		toPos.x = -index * this.snapWidth;
 
 		// currentIndex updates even when no movement follows, so the next swipe counts from the
-		// new index.
+		// new index. A glide still running is stopped, so it can't end off that index.
 		this.currentIndex = index;
+		StopAllCoroutines();
 
 		if (this.rootTr.position == toPos)
 		{

@@ -32,6 +32,7 @@ public class Title : MonoBehaviour {
 			// Any press starts a 250 ms music and screen fade, then loads the stage-select scene.
 			if (TouchManager.Instance.TouchHandlers[0].Pressed)
 			{
+				this.controllable = false;
 				AudioManager.Instance.FadeOutBgm(250, true);
 				AudioManager.Instance.PlaySfx("UISceneChange");
 				GUITitle.Instance.FadeOut(250, delegate

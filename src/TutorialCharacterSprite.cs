@@ -109,12 +109,16 @@ public class TutorialCharacterSprite : MonoBehaviour {
 		while (t < 1f) {
 			floatingIdle = characterMovement.FloatingIdle;
 
-			// Each branch starts its replacement coroutine before exiting, so only one bob runs at
-			// a time. Leaving the playing state stops the bob in place and leaves bobbing set.
+			// Each branch starts its replacement coroutine before exiting, unless Update has already
+			// started one, so only one bob runs at a time. Leaving the playing state stops the bob in
+			// place and clears bobbing, so Update starts a new one once play resumes.
 			if (!TutorialManager.Instance.IsUpdatable()) {
+				bobbing = false;
 				yield break;
 			} else if (direction == 0 && floatingIdle) {
-				bob((rootTr.localPosition.y < 0) ? 1 : -1);
+				if (!bobbing) {
+					bob((rootTr.localPosition.y < 0) ? 1 : -1);
+				}
 				yield break;
 			} else if (direction != 0 && !floatingIdle) {
 				bob(0);
@@ -147,7 +151,7 @@ public class TutorialCharacterSprite : MonoBehaviour {
 				} else {
 					bob(0);
 				}
-			} else if (floatingIdle) {
+			} else if (floatingIdle && !bobbing) {
 				bob((rootTr.localPosition.y < 0) ? 1 : -1);
 			}
 		}

@@ -41,7 +41,7 @@ public class RuleTests : GameTest
 	}
 
 	[Fact]
-	public void TweenGimmicksLoopUntilDestroyedAndAnExplosionEndsItself()
+	public void TweenGimmicksLoopUntilDestroyedAThrowArcsToItsSideAndAnExplosionEndsItself()
 	{
 		Start("LevelEditScene");
 		Transform wave = new GameObject("Wave").transform;
@@ -49,25 +49,29 @@ public class RuleTests : GameTest
 		Transform piston = Gimmick<GimmickVerticalPiston>(0f, 0f, wave).transform;
 		Transform stay = Gimmick<GimmickStay>(0f, 0f, wave).transform;
 		GimmickExplosion explosion = Gimmick<GimmickExplosion>(0f, 0f, wave);
+		GimmickThrowing throwing = Gimmick<GimmickThrowing>(0f, 0f, wave);
+		Scenes.set(throwing, "direction", GimmickThrowing.Direction.Left);
 
 		Run(1950f);
+		Assert.Equal(4f, throwing.transform.position.x, 1);
 		Assert.Equal(2f, repetitive.localPosition.x, 1);
 		Assert.Equal(2f, piston.localPosition.y, 1);
-		Assert.Equal(-4f, stay.localPosition.x, 1);
+		Assert.Equal(-2f, stay.localPosition.x, 1);
 		Assert.Equal(-2f, explosion.transform.localPosition.x, 1);
 		Run(1000f);
 		Assert.True(piston.localPosition.y < -1.5f);
+		Assert.Equal(-2f, stay.localPosition.x, 1);
 		Run(1000f);
 		Assert.Equal(-2f, repetitive.localPosition.x, 1);
-		Assert.Equal(-4f, stay.localPosition.x, 1);
 		Run(1000f);
 		Assert.Equal(2f, piston.localPosition.y, 1);
 		Assert.Equal(2f, explosion.transform.localScale.x, 1);
+		Assert.Equal(-4f, stay.localPosition.x, 1);
 		Run(1000f);
 		Assert.Equal(2f, repetitive.localPosition.x, 1);
 		Assert.False(explosion);
 		Run(1000f);
-		Assert.Equal(-8f, stay.localPosition.x, 1);
+		Assert.Equal(-6f, stay.localPosition.x, 1);
 
 		Object.Destroy(repetitive.gameObject);
 		Run(3000f);

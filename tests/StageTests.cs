@@ -137,6 +137,32 @@ public class StageTests : GameTest
 	}
 
 	[Fact]
+	public void AnEndlessStageKeepsSpawningWavesEachWithItsOwnFeathers()
+	{
+		Start("Stage1Scene");
+		GimmickSpawn spawn = Get<GimmickSpawn>("GimmickSpawn");
+		spawn.IsEndless = true;
+		spawn.waves = System.Array.FindAll(spawn.waves, w => !w.GetComponent<Wave>().isEnd);
+		Run(600f);
+		Tap();
+		Scenes.set(EnergyManager.Instance, "LOSS_PER_SECOND_NORMAL", 0f);
+		Scenes.set(EnergyManager.Instance, "LOSS_COLLISION_NORAML", 0f);
+		for (int i = 0; i < 10; i++)
+		{
+			foreach (Wave wave in spawn.GetComponentsInChildren<Wave>())
+			{
+				int id = System.Array.FindIndex(spawn.waves, w => wave.name == w.name + "(Clone)");
+				EnergyRecoveryItem feather = wave.GetComponentInChildren<EnergyRecoveryItem>();
+				if (feather != null)
+					Assert.True((spawn.itemList.Find(item => item.spawnedNum == id).pos - (Vector2)feather.transform.localPosition).magnitude < 0.01f, wave.name);
+			}
+			Run(10000f);
+		}
+		Assert.True(spawn.GetComponentsInChildren<Wave>().Length >= 2);
+		Assert.Equal(GameManager.State.PLAYING, GameManager.Instance.GameState);
+	}
+
+	[Fact]
 	public void StageCompleteSavesAFirstClearAndLoadsTheNextScene()
 	{
 		string[] scenes = { "Cutscene3Scene", "StageSelectScene", "Ending" };

@@ -223,6 +223,11 @@ namespace UnityEngine
         {
             return StartCoroutine((IEnumerator)Host.Method(GetType(), methodName).Invoke(this, null));
         }
+
+        public void StopAllCoroutines()
+        {
+            foreach (Coroutine co in Host.coroutines) if (co.owner == this) co.done = true;
+        }
     }
 
     public class Transform : Component, IEnumerable
