@@ -74,9 +74,9 @@ public class GimmickBirst : GimmickBase
 		{
 		case State.Holizontality:
 
-			float time = Time.deltaTime * speed;
+			float distance = Time.deltaTime * speed;
 			Vector2 pos = transform.position;
-			pos -= new Vector2(time, 0);
+			pos -= new Vector2(distance, 0);
 			transform.position = pos;
 			
 			if(startPosX - pos.x > interval)
@@ -103,9 +103,9 @@ public class GimmickBirst : GimmickBase
 			
 			foreach(PartsInfo p in partsList)
 			{
-				Vector2 poss = p.go.transform.position;
-				poss += new Vector2(t * Mathf.Cos (p.angle/180.0f * Mathf.PI), t * Mathf.Sin (p.angle/180.0f * Mathf.PI));
-				p.go.transform.position = poss;
+				Vector2 partPos = p.go.transform.position;
+				partPos += new Vector2(t * Mathf.Cos (p.angle/180.0f * Mathf.PI), t * Mathf.Sin (p.angle/180.0f * Mathf.PI));
+				p.go.transform.position = partPos;
 			}
 			
 			break;

@@ -12,14 +12,14 @@ public class GimmickCircle : GimmickBase {
 	public enum Direction	{ Rihgt, Left }
 	
 	private Vector2 startPos;
-	private bool isFist;
+	private bool isFirst;
 	private float movement;
 	private float movePosX;
 
 	public override void Start ()
 	{
 		base.Start ();
-		isFist = true;
+		isFirst = true;
 		// Scroll speed is read once. Later changes to BgManager movement are not picked up.
 		movement = BgManager.Instance.movement;
 	}
@@ -30,10 +30,10 @@ public class GimmickCircle : GimmickBase {
 		if(!IsUpdate())
 			return;
 		
-		if(isFist)
+		if(isFirst)
 		{
 			startPos = transform.position;
-			isFist = false;
+			isFirst = false;
 		}
 		
 		// The circle centre drifts left with the background.

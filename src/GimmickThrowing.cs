@@ -24,12 +24,12 @@ public class GimmickThrowing : GimmickBase
     private float angle = 0;
 
     private Vector2 startPos;
-    private bool isFist;
+    private bool isFirst;
     // Use this for initialization
     public override void Start()
     {
         base.Start();
-        isFist = true;
+        isFirst = true;
         // An optional GimmickThrowingEx on the same object overrides speed and radius.
         GimmickThrowingEx throwingEx = this.gameObject.GetComponent<GimmickThrowingEx>();
 
@@ -48,12 +48,12 @@ public class GimmickThrowing : GimmickBase
             return;
         }
 
-        if (isFist)
+        if (isFirst)
         {
             // Captured on the first updatable frame, so the arc starts from where the gimmick is
             // when it begins to move.
             startPos = transform.position;
-            isFist = false;
+            isFirst = false;
         }
 
         //上限は1周2秒

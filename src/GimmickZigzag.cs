@@ -19,13 +19,13 @@ public class GimmickZigzag : GimmickBase
     private float angle = 45;
 
     private Vector2 startPos;
-    private bool isFist;
+    private bool isFirst;
     private bool isUp;
     // Use this for initialization
     public override void Start()
     {
         base.Start();
-        isFist = true;
+        isFirst = true;
     }
 
     // Update is called once per frame
@@ -36,10 +36,10 @@ public class GimmickZigzag : GimmickBase
             return;
         }
 
-        if (isFist)
+        if (isFirst)
         {
             startPos = transform.position;
-            isFist = false;
+            isFirst = false;
         }
         //転回するまでの角度の増分算出　2秒1周期で送ってくる
         float addAngle = 360.0f / 2 / turnTime;
