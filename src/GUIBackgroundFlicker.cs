@@ -32,8 +32,7 @@ public class GUIBackgroundFlicker : MonoBehaviour {
 			// Flicker alternates between darker (0.92 to 0.96) and brighter (0.96 to 1.0) grey,
 			// keeping the sprite's alpha.
 			float value = this.flickerD ? Random.Range(FLICKER_DOWN_MIN, FLICKER_DOWN_MAX) : Random.Range(FLICKER_UP_MIN, FLICKER_UP_MAX);
-			Color value2 = new Color(value, value, value, this.sprite.color.a);
-			this.sprite.color = value2;
+			this.sprite.color = new Color(value, value, value, this.sprite.color.a);
 
 			this.nextFlickerTime = Random.Range(FLICKER_MIN_MS, FLICKER_MAX_MS);
 			this.flickerMs = 0;

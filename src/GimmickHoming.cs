@@ -27,7 +27,7 @@ public class GimmickHoming : GimmickBase {
 		// After a hit or homingTime seconds it stops chasing and falls straight down at speed.
 		if(isHit || totalTime > homingTime)
 		{	
-			transform.position += new Vector3(0.0f, -speed * time, 0.0f);;
+			transform.position += new Vector3(0.0f, -speed * time, 0.0f);
 		}
 		else
 		{
@@ -49,9 +49,7 @@ public class GimmickHoming : GimmickBase {
         var diffForward = GetForwardDiffPoint(forward);
 		
 		var dif = target - self.position;
-		var quaternion = Quaternion.AngleAxis( Mathf.Atan2( dif.y, dif.x ) * Mathf.Rad2Deg - diffForward, Vector3.forward );
-		
-        return quaternion;
+		return Quaternion.AngleAxis( Mathf.Atan2( dif.y, dif.x ) * Mathf.Rad2Deg - diffForward, Vector3.forward );
     }
 	
 	private float GetForwardDiffPoint( Vector2 forward )

@@ -105,11 +105,10 @@ public class StageSelectCarousel : MonoBehaviour {
 		float width = -1f;
 		for (int i = 0; i < 12; i++)
 		{
-			int j = i;
 			GameObject obj = (GameObject)Instantiate(STAGE_SELECT_ITEM_PREFAB);
 			StageSelectItem item = obj.GetComponent<StageSelectItem>();
-			item.Init(j, i < this.unlockedStages, new Vector3((width + PADDING) * i, this.rootTr.position.y, 0f), this.CUTSCENE_BUTTON_BW[i]);
-			obj.name = "StageSelect_" + j;
+			item.Init(i, i < this.unlockedStages, new Vector3((width + PADDING) * i, this.rootTr.position.y, 0f), this.CUTSCENE_BUTTON_BW[i]);
+			obj.name = "StageSelect_" + i;
 			if (width == -1f)
 			{
 				Sprite sprite = obj.GetComponent<SpriteRenderer>().sprite;

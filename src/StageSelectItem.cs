@@ -114,9 +114,7 @@ public class StageSelectItem : MonoBehaviour {
 				// Beyond the centred zone, scale falls linearly to 0.7 at twice activeOffset, e.g.
 				// 1.5 × activeOffset gives 0.85.
 				newScale = Mathf.Clamp(distFromCenter / this.activeOffset - 1f, 0f, 1f);
-				float scale = 1f - newScale * 0.3f;
-				scale = Mathf.Clamp(scale, 0.7f, 1f);
-				newScale = scale;
+				newScale = Mathf.Clamp(1f - newScale * 0.3f, 0.7f, 1f);
 			}
 			Vector3 intendedScale = new Vector3(newScale, newScale, 1f);
 			if (this.rootTr.localScale != intendedScale)

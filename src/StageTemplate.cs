@@ -5,10 +5,6 @@ using UnityEngine;
 /// </summary>
 public class StageTemplate : MonoBehaviour
 {
-    public StageTemplate()
-    {
-    }
-
     private void Awake()
     {
         this.gameObject.SetActive(false);

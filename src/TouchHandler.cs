@@ -95,7 +95,7 @@ public class TouchHandler
 			Released = true;
 			StationaryReleased = !moved;
 			Swiped = moved && downMs < SWIPE_MS;
-			SwipeDirection = ((Vector3)DragVector).normalized;
+			SwipeDirection = DragVector.normalized;
 		}
 
 		if (TOUCH_MODE == TouchMode.TOUCH_MODE_2D)

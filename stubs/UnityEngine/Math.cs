@@ -26,6 +26,7 @@ namespace UnityEngine
 
         public float sqrMagnitude { get { return x * x + y * y; } }
         public float magnitude { get { return (float)Math.Sqrt(sqrMagnitude); } }
+        public Vector2 normalized { get { float m = magnitude; return m > 1e-5f ? this * (1f / m) : zero; } }
 
         public override string ToString() { return string.Format("({0:F2}, {1:F2})", x, y); }
     }
